@@ -1,0 +1,23 @@
+using UnityEngine;
+
+/// <summary>
+/// Splash: after 8 seconds loads scene index 1.
+/// </summary>
+public class Spli : MonoBehaviour
+{
+    public Spli()
+    {
+
+    }
+
+	// Use this for initialization
+	void Start ()
+    {
+        Invoke("Up", 8f);
+	}
+	
+	void Up ()
+    {
+        Application.LoadLevel(1);
+	}
+}
