@@ -285,14 +285,14 @@ public class MenuUserInterface : MonoBehaviour
             }
             else
             {
-                // Separate ifs: closing the exit panel reactivates the menu, so the next check
-                // reopens the exit panel on the same press.
+                // Closing the exit panel reactivates the menu, so the menu check is an else if,
+                // as for Escape, or it would reopen the exit panel on the same press.
                 if (ExitPanel.activeSelf)
                 {
                     MenuPanel.SetActive(true);
                     ExitPanel.SetActive(false);
                 }
-                if (MenuPanel.activeSelf)
+                else if (MenuPanel.activeSelf)
                 {
                     MenuPanel.SetActive(false);
                     ExitPanel.SetActive(true);
