@@ -44,7 +44,7 @@ public static class Commands
         else if (w[0] == "touch" && (w.Length == 1 || w.Length == 3 || w.Length == 5) && !numbers.Any(float.IsNaN))
             Engine.Hold(Enumerable.Range(0, numbers.Length / 2).Select(i => new Vector2(numbers[2 * i], numbers[2 * i + 1])).ToArray());
         else if (w[0] == "wait" && w.Length == 2 && numbers[0] >= 0)
-            for (int i = (int)Math.Round(numbers[0] / Frame); i > 1; i--) Engine.Frame(Frame);
+            for (int i = (int)Math.Round(numbers[0] / Frame); i > 1; i--) Engine.Frame(Frame); // the frame below is the last
         else if ((w[0] == "trigger" || w[0] == "collide") && w.Length == 3)
             Contact(w[0] == "trigger", Find(w[1]), Find(w[2]));
         else if (w[0] == "show" && w.Length == 1)
