@@ -87,9 +87,10 @@ public static class Commands
             string line = go.name + (go.activeInHierarchy ? " active" : " inactive");
             if (go.GetComponent<Text>() != null) line += " text \"" + go.GetComponent<Text>().text + "\"";
             if (go.GetComponent<Button>() != null) line += go.GetComponent<Button>().interactable ? " interactable" : " not interactable";
-            if (go.GetComponent<Camera>() != null || go.GetComponent<RCCCarControllerV2>() != null)
+            Camera camera = go.GetComponent<Camera>();
+            if (camera != null || go.GetComponent<RCCCarControllerV2>() != null)
                 line += " at " + go.transform.position + " rotation " + go.transform.rotation;
-            if (go.GetComponent<Camera>() != null) line += " size " + go.GetComponent<Camera>().orthographicSize.ToString("F2");
+            if (camera != null) line += " size " + camera.orthographicSize.ToString("F2");
             Console.WriteLine(line);
         }
     }

@@ -45,7 +45,7 @@ namespace UnityEngine
             scenes[index].build();
             building = false;
             Debug.Log("Loaded scene " + index + " \"" + scenes[index].name + "\"");
-            foreach (MonoBehaviour b in Behaviours()) if (Live(b)) Send(b, "OnEnable", new object[0]);
+            foreach (MonoBehaviour b in Behaviours()) if (Live(b)) Send(b, "OnEnable");
         }
 
         /// <summary>One frame of that many real seconds: Start where due, Update, timers and coroutines, then a pending load.</summary>
@@ -54,9 +54,9 @@ namespace UnityEngine
             Time.deltaTime = seconds * Time.timeScale;
             clock += Time.deltaTime;
             foreach (MonoBehaviour b in Behaviours())
-                if (!b.started && Live(b)) { b.started = true; Send(b, "Start", new object[0]); }
+                if (!b.started && Live(b)) { b.started = true; Send(b, "Start"); }
             foreach (MonoBehaviour b in Behaviours())
-                if (b.started && Live(b)) Send(b, "Update", new object[0]);
+                if (b.started && Live(b)) Send(b, "Update");
             foreach (Wait w in waits.ToArray())
                 if (w.due <= clock + 1e-5) { waits.Remove(w); w.call(); }
             if (pending >= 0) Load(pending);
@@ -97,7 +97,7 @@ namespace UnityEngine
         {
             if (building || go.destroyed) return;
             foreach (MonoBehaviour b in Behaviours())
-                if (Live(b) && IsUnder(b.transform, go.transform)) Send(b, "OnEnable", new object[0]);
+                if (Live(b) && IsUnder(b.transform, go.transform)) Send(b, "OnEnable");
         }
 
         static bool IsUnder(Transform t, Transform top)
@@ -107,7 +107,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a message by name, private ones too; an exception is logged, as the engine does.</summary>
-        internal static bool Send(MonoBehaviour b, string name, object[] args)
+        internal static bool Send(MonoBehaviour b, string name, params object[] args)
         {
             MethodInfo method = b.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length

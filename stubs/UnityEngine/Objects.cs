@@ -142,7 +142,7 @@ namespace UnityEngine
         /// <summary>Calls the named method after that much scaled time.</summary>
         public void Invoke(string methodName, float time)
         {
-            Engine.Schedule(time, () => Engine.Send(this, methodName, new object[0]));
+            Engine.Schedule(time, () => Engine.Send(this, methodName));
         }
 
         /// <summary>Runs to the first yield now; a WaitForSeconds resumes it after that much scaled time, anything else next frame.</summary>
