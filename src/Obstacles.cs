@@ -8,7 +8,8 @@ using System.Collections.Generic;
 public class Obstacles : MonoBehaviour {
     public GameObject Sun;
     
-    private Material materialOriginal;
+    // Each hit obstacle's own material, kept from its first hit so a later hit can't overwrite it.
+    private Dictionary<GameObject, Material> materialOriginal = new Dictionary<GameObject, Material>();
     public Material materialToAssign;
     private Material materialOriginalf;
     public Material materialToAssignf;
@@ -75,7 +76,8 @@ public class Obstacles : MonoBehaviour {
             isgameOver = true;
             Debug.Log("game Overrrr!");
             Invoke("levelFail", 1f);
-            materialOriginal = col.gameObject.GetComponent<Renderer>().material;
+            if (!materialOriginal.ContainsKey(col.gameObject))
+                materialOriginal.Add(col.gameObject, col.gameObject.GetComponent<Renderer>().material);
             StartCoroutine(ChangeMat(col));
             // On layer 2 the hit obstacle gets a Rigidbody with a mass of 10 so it can be knocked
             // loose.
@@ -86,10 +88,12 @@ public class Obstacles : MonoBehaviour {
             }
             try
             {
-                col.gameObject.GetComponent<Animator>().enabled = false;
+                if (col.gameObject.GetComponent<Animator>() != null)
+                    col.gameObject.GetComponent<Animator>().enabled = false;
                 try
                 {
-                    col.gameObject.GetComponentInParent<Animator>().enabled = false;
+                    if (col.gameObject.GetComponentInParent<Animator>() != null)
+                        col.gameObject.GetComponentInParent<Animator>().enabled = false;
                 }
                 catch (MissingComponentException) { }
             }
@@ -135,7 +139,7 @@ public class Obstacles : MonoBehaviour {
             yield return new WaitForSeconds(0.25f);
             col.gameObject.GetComponent<Renderer>().material = materialToAssign;
             yield return new WaitForSeconds(0.25f);
-            col.gameObject.GetComponent<Renderer>().material = materialOriginal;
+            col.gameObject.GetComponent<Renderer>().material = materialOriginal[col.gameObject];
 
         }
     }
