@@ -5,11 +5,6 @@ using UnityEngine;
 /// </summary>
 public class GamePlayGUI : MonoBehaviour {
 
-    public GamePlayGUI()
-    {
-
-    }
-
 	// Use this for initialization
 	void Start () 
 	{

@@ -7,11 +7,6 @@ using UnityEngine;
 public class Hurdle
     : MonoBehaviour
 {
-    public Hurdle()
-    {
-
-    }
-
     void Start()
     {
 

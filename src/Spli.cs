@@ -5,11 +5,6 @@ using UnityEngine;
 /// </summary>
 public class Spli : MonoBehaviour
 {
-    public Spli()
-    {
-
-    }
-
 	// Use this for initialization
 	void Start ()
     {

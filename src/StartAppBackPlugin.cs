@@ -2,11 +2,6 @@ using UnityEngine;
 using StartApp;
 public class StartAppBackPlugin : MonoBehaviour
 {
-    public StartAppBackPlugin()
-    {
-
-    }
-
     // Use this for initialization
     void Start()
     {
