@@ -22,7 +22,7 @@ public static class Scenes
 
     static void Splash()
     {
-        New("Splash").AddComponent<Spli>();
+        New("Splash").AddComponent<Splash>();
         New("BackButtonAd").AddComponent<StartAppBackPlugin>();
     }
 

@@ -22,7 +22,7 @@ public class GamePlayGUI : MonoBehaviour {
         }
         if (buttonName == "home")
         {
-            // Index 1 is the scene Spli also loads after its delay.
+            // Index 1 is the scene Splash also loads after its delay.
             Application.LoadLevel(1);
         }
         if (buttonName == "next")

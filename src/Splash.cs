@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Splash: after 8 seconds loads scene index 1.
 /// </summary>
-public class Spli : MonoBehaviour
+public class Splash : MonoBehaviour
 {
 	// Use this for initialization
 	void Start ()
