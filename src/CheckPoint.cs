@@ -13,7 +13,7 @@ public class CheckPoint : MonoBehaviour
             GameDesign.isCheckPointCollected = true;
             GameDesign.CheckPointsx = transform.position.x;
             GameDesign.CheckPointsy = transform.position.y;
-            GameDesign.CheckPoints = transform.position.z;
+            GameDesign.CheckPointsz = transform.position.z;
         }
     }
 }

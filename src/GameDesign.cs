@@ -38,7 +38,7 @@ public class GameDesign : MonoBehaviour
     public GameObject Player;
     public static bool isCheckPointCollected;
 
-    public static float CheckPoints;
+    public static float CheckPointsz;
     public static float CheckPointsy;
     public static float CheckPointsx;
     public static float CheckPointsss;
@@ -164,10 +164,10 @@ public class GameDesign : MonoBehaviour
             // level start.
             if (isCheckPointCollected)
         {
-            Player.transform.position = new Vector3(CheckPointsx, CheckPointsy, CheckPoints);
+            Player.transform.position = new Vector3(CheckPointsx, CheckPointsy, CheckPointsz);
             print(""+ Player.name);
         }
-        print("" + CheckPoints);
+        print("" + CheckPointsz);
     }
    
     // Update is called once per frame
@@ -225,7 +225,7 @@ public class GameDesign : MonoBehaviour
                 Time.timeScale = 1f;
 
             loading.SetActive(true);
-            Obstacles.isaddsd = true;
+            Obstacles.showFailAd = true;
             isCheckPointCollected = false;
         }
         if (buttonName == "home")
@@ -263,7 +263,7 @@ public class GameDesign : MonoBehaviour
             // the reload.
             MenuUserInterface.Currentlives-=1;
             loading.SetActive(true);
-            Obstacles.isaddsd = true;
+            Obstacles.showFailAd = true;
             
             // The reload waits 5 seconds of scaled time, so it stalls if timeScale is 0.
             Invoke("iscontinue", 5f);

@@ -26,7 +26,7 @@ public class Obstacles : MonoBehaviour {
     /// </summary>
     public static bool isgameOver;
     public static bool isgameComplete;
-    public static bool isaddsd = true;
+    public static bool showFailAd = true;
 
     public List<GameObject> RigidHurdle;
     Material mat;
@@ -108,12 +108,12 @@ public class Obstacles : MonoBehaviour {
             Scripts.GetComponent<GameDesign>().GameFailPanel.SetActive(true);
             Debug.Log("xxx");
         
-        // isaddsd limits this ad to one per fail; retry and continue set it true again.
-        if (isaddsd)
+        // showFailAd limits this ad to one per fail; retry and continue set it true again.
+        if (showFailAd)
         {
             AdsManager.Instance.ShowHeyzappAmobStartapp();
         }
-        isaddsd = false;
+        showFailAd = false;
     }
     void levelComplete()
     {

@@ -21,7 +21,7 @@ public class GameTests
         MenuUserInterface.CarSelected = car;
         MenuUserInterface.Currentlives = currentLives;
         GameDesign.isCheckPointCollected = false;
-        Obstacles.isaddsd = true;
+        Obstacles.showFailAd = true;
         Engine.quit = false;
         Engine.Hold();
         Engine.Load(scene);
