@@ -4,8 +4,7 @@ using UnityEngine;
 /// Lets animation events switch this object's box collider on and off, so the hurdle only blocks
 /// during part of its cycle.
 /// </summary>
-public class Hurdle
-    : MonoBehaviour
+public class Hurdle : MonoBehaviour
 {
     void Start()
     {

@@ -19,8 +19,7 @@ public class Obstacles : MonoBehaviour {
     
    
 
-    public 
-        GameObject Scripts;
+    public GameObject Scripts;
     /// <summary>
     /// Static so other scripts can read the state; Start resets both flags for each scene load.
     /// </summary>
