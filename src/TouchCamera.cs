@@ -80,9 +80,9 @@ public class TouchCamera : MonoBehaviour
                 // pivot there instead of on the camera centre.
                 transform.position += transform.TransformDirection((Vector3)((oldTouchPositions[0] + oldTouchPositions[1] - screen) * GetComponent<Camera>().orthographicSize / screen.y));
                 // The cross product over the product of lengths is the sine of the angle between
-                // the two finger vectors; clamping keeps Asin defined, and dividing by 0.017453292
-                // (pi/180) turns radians into degrees.
-                transform.localRotation *= Quaternion.Euler(new Vector3(0, 0, Mathf.Asin(Mathf.Clamp((oldTouchVector.y * newTouchVector.x - oldTouchVector.x * newTouchVector.y) / oldTouchDistance / newTouchDistance, -1, 1)) / 0.017453292f));
+                // the two finger vectors; clamping keeps Asin defined, and dividing by Deg2Rad
+                // turns radians into degrees.
+                transform.localRotation *= Quaternion.Euler(new Vector3(0, 0, Mathf.Asin(Mathf.Clamp((oldTouchVector.y * newTouchVector.x - oldTouchVector.x * newTouchVector.y) / oldTouchDistance / newTouchDistance, -1, 1)) / Mathf.Deg2Rad));
                 // Spreading the fingers to twice the distance halves the orthographic size,
                 // zooming in 2x.
                 GetComponent<Camera>().orthographicSize *= oldTouchDistance / newTouchDistance;

@@ -6,6 +6,8 @@ namespace UnityEngine
 {
     public static class Mathf
     {
+        public const float Deg2Rad = (float)Math.PI / 180f;
+
         // The lower bound is checked first, and an upper bound below the lower one never throws.
         public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
